@@ -6,6 +6,7 @@ using InfoWorld.HL7.Exception;
 namespace ConfigurationService.DataContracts
 {
     [DataContract]
+    [KnownType(typeof(ECRSetting))]
     public class Element
     {
         private string key;
