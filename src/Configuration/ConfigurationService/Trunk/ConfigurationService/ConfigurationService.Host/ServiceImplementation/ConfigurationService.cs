@@ -54,7 +54,7 @@ namespace ConfigurationService.ServiceImplementation
 
         public Configuration GetApplicationConfiguration()
         {
-            return Load("Application") ?? LoadDefault("DefaultApplication", "DefaultApplication");
+            return Load("Application") ?? GetDefaultApplicationConfiguration();
         }
 
         public Configuration GetDefaultApplicationConfiguration()
