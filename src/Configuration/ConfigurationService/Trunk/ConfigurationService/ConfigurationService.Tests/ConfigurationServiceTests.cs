@@ -132,8 +132,7 @@ namespace ConfigurationService.Tests
         {
             IConfigurationService client = Start("Data Source=" + Path.Combine(databasePath, "Configuration.db"));
 
-            DataBaseException fault = Assert.Throws<FaultException<DataBaseException>>(() => client.SetProfile(Config("alice", "red"))).Detail;
-            Assert.Equal("alice", fault.ProfileName);
+            Assert.Equal("alice", Assert.Throws<FaultException<DataBaseException>>(() => client.SetProfile(Config("alice", "red"))).Detail.ProfileName);
         }
     }
 }

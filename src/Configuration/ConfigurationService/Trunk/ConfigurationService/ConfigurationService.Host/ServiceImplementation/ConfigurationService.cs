@@ -186,8 +186,7 @@ namespace ConfigurationService.ServiceImplementation
 
         private static FaultException<DataBaseException> DataBaseFault(string profileName, string section, string key, SqliteException e)
         {
-            DataBaseException detail = new DataBaseException { ProfileName = profileName, Section = section, Key = key, Message = e.Message };
-            return new FaultException<DataBaseException>(detail, e.Message);
+            return new FaultException<DataBaseException>(new DataBaseException { ProfileName = profileName, Section = section, Key = key, Message = e.Message }, e.Message);
         }
     }
 }
